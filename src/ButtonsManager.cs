@@ -121,6 +121,8 @@ public class ButtonsManager : MonoBehaviour
     {
         AM.PlayButtonSound();
         StartCoroutine(UIM.LoadLevelSelectionScreen());
+        LM.ResetGame();
+        GM.ResetStateOfLevel();
     }
 
     public void LoadGameScreen()

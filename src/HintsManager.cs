@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Runtime.InteropServices.WindowsRuntime;
 using UnityEngine;
 
 /// <summary>
@@ -36,6 +35,7 @@ public class HintsManager : MonoBehaviour
     void RemoveHintFromSaveAndUpdateUI()
     {
         Save saveFile = SaveManager.ReturnSaveFile();
+        numberOfHints--;
         saveFile.numberOfHints = numberOfHints;
         SaveManager.SaveSaveFile(saveFile);
         GM.UIM.SetHintsCount(numberOfHints);

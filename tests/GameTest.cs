@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the host's scene with the host's own commands, from a fresh world and data folder.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    protected StringWriter log = new StringWriter();
+    protected Host host;
+    protected string screen;
+
+    protected GameTest()
+    {
+        Console.SetOut(log);
+    }
+
+    protected Scene scene { get { return host.scene; } }
+
+    protected string Start(int width = 1080, int height = 1920, string assets = null)
+    {
+        host = new Host(data, width, height, assets);
+        return screen = host.Start();
+    }
+
+    protected string Do(params string[] commands)
+    {
+        foreach (string command in commands)
+            screen = host.Command(command);
+        return screen;
+    }
+
+    protected string Restart()
+    {
+        Do("quit");
+        return Start();
+    }
+
+    // opens a level of a difficulty from the main menu
+    protected string Open(int difficulty, int level)
+    {
+        Do("tap LoadDifficultySelection", "tap diff_" + difficulty);
+        return Do("tap Level" + level);
+    }
+
+    // drags the blocks as the level's hint says, from its current board
+    protected string PlayHint(int first = 0)
+    {
+        Hints hint = Hint(scene.LM.levelDifficulty, scene.LM.levelID);
+        for (int i = first; i < hint.moves.Count; i++)
+        {
+            MovesHistory move = hint.moves[i];
+            Vector3 at = scene.GM.ReturnBlock(move.id).transform.localPosition;
+            int x = Mathf.RoundToInt(at.x / 1.5f);
+            int y = Mathf.RoundToInt(at.y / 1.5f);
+            int dx = move.direction == 1 ? 1 : move.direction == 3 ? -1 : 0;
+            int dy = move.direction == 0 ? 1 : move.direction == 2 ? -1 : 0;
+            Do("drag " + x + " " + y + " " + (x + dx * move.numberOfMoves) + " " + (y + dy * move.numberOfMoves));
+        }
+        return screen;
+    }
+
+    protected static Hints Hint(int difficulty, int levelID)
+    {
+        return new[] { LevelFileManager.begginerHints, LevelFileManager.intermedHints, LevelFileManager.advancedHints, LevelFileManager.expertHints }[difficulty][levelID];
+    }
+
+    protected Save Saved()
+    {
+        return (Save)new System.Xml.Serialization.XmlSerializer(typeof(Save)).Deserialize(File.OpenRead(Path.Combine(data, "Save.xml")));
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        if (Directory.Exists(data))
+            Directory.Delete(data, true);
+    }
+}
