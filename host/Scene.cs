@@ -290,7 +290,7 @@ public class Scene
         LcM.UI_replay = Text("UI_replay", Button("GameReloadLevel", panel, 0, -2), 0, 0);
         LcM.UI_next = Text("UI_next", Button("GameLoadNextLevel", panel, 2.5f, -2), 0, 0);
         UIM.buttonsBlocker = Make("buttonsBlocker", popup, 0, 0);
-        UIM.buttonsBlocker.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
+        UIM.buttonsBlocker.AddComponent<BoxCollider>().size = new Vector3(12, 16, 1);
         UIM.buttonsBlocker.SetActive(false);
     }
 
@@ -323,7 +323,7 @@ public class Scene
         background = Make(name + "Bg", popup.transform, 0, 0);
         BoxCollider box = background.AddComponent<BoxCollider>();
         box.center = new Vector3(0, 0, -5);
-        box.size = new Vector3(20, 20, 1);
+        box.size = new Vector3(12, 16, 1);
         return popup;
     }
 

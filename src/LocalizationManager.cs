@@ -144,6 +144,8 @@ public class LocalizationManager : MonoBehaviour {
     public void FirstStart()
     {
         SetLanguageOnStart();
+        if (languageID != -1)
+            GFM.SaveOnlyLanguage(languageID);
         ReloadAllStrings();
         ChangeSizesOfTextFields(languageID);
     }

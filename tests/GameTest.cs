@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -18,6 +19,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Console.SetOut(log);
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
     }
 
     protected Scene scene { get { return host.scene; } }
@@ -70,9 +72,32 @@ public abstract class GameTest : IDisposable
         return new[] { LevelFileManager.begginerHints, LevelFileManager.intermedHints, LevelFileManager.advancedHints, LevelFileManager.expertHints }[difficulty][levelID];
     }
 
+    // the save as written in the data folder
     protected Save Saved()
     {
-        return (Save)new System.Xml.Serialization.XmlSerializer(typeof(Save)).Deserialize(File.OpenRead(Path.Combine(data, "Save.xml")));
+        using (FileStream file = File.OpenRead(Path.Combine(data, "Save.xml")))
+            return (Save)new System.Xml.Serialization.XmlSerializer(typeof(Save)).Deserialize(file);
+    }
+
+    protected void Edit(Action<Save> change)
+    {
+        Save save = SaveManager.ReturnSaveFile();
+        change(save);
+        SaveManager.SaveSaveFile(save);
+    }
+
+    // the printed lines from the first line that starts with start, up to the next at its depth
+    protected static string Part(string text, string start)
+    {
+        string[] lines = text.Split('\n');
+        int first = Array.FindIndex(lines, l => l.TrimStart().StartsWith(start));
+        if (first < 0)
+            return "";
+        int depth = lines[first].Length - lines[first].TrimStart().Length;
+        int last = first + 1;
+        while (last < lines.Length && lines[last].Length - lines[last].TrimStart().Length > depth)
+            last++;
+        return string.Join("\n", lines, first, last - first);
     }
 
     public void Dispose()
