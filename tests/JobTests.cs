@@ -81,6 +81,7 @@ public class JobTests : GameTest
         Start();
         Do("tap PlayGame");
         PlayHint();
+        Edit(save => save.begginerLevelsSave[2].locked = 0);
         Do("tap GameToLevels");
         Assert.StartsWith("levelSelection", screen);
         Assert.Contains("textDifficulty \"Beginner\"", screen);
@@ -107,6 +108,9 @@ public class JobTests : GameTest
         Assert.Contains("targetMoves \"2\"", screen);
         Assert.Contains("bestMoves \"0\"", screen);
         Assert.DoesNotContain("gameStar1", screen);
+        Do("drag 5 4 5 5", "tap LoadLevelSelectionFromGame", "tap Level1");
+        Assert.Contains(levelOne, screen);
+        Assert.Equal(14, scene.GM.createdBlocks.Count);
     }
 
     [Fact]
