@@ -19,9 +19,9 @@ namespace UnityEngine
         internal static float time;
         internal static List<Touch> touches = new List<Touch>();
         internal static KeyCode keyDown = KeyCode.None;
-        public static int screenWidth = 1080;
-        public static int screenHeight = 1920;
-        public static int generation;
+        internal static int screenWidth = 1080;
+        internal static int screenHeight = 1920;
+        internal static int generation;
         public static bool quitRequested;
 
         public static void Begin(string dataPath, string persistentDataPath, int width, int height)
@@ -227,12 +227,7 @@ namespace UnityEngine
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool started;
 
@@ -382,8 +377,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 
         public void Rotate(Vector3 eulers)
@@ -400,7 +393,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -547,7 +539,7 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    public class Camera : Behaviour
+    public class Camera : Component
     {
         public bool orthographic = true;
         public float orthographicSize = 8f;
@@ -633,31 +625,27 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class AudioClip : Object
     {
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public AudioClip clip;
         public bool loop;
         public bool mute;
-        public bool isPlaying;
 
         public void Play()
         {
-            isPlaying = true;
             if (!mute)
                 Console.WriteLine("[audio] " + gameObject.name + " plays " + clip.name + (loop ? " (loop)" : ""));
         }
 
         public void Pause()
         {
-            isPlaying = false;
             Console.WriteLine("[audio] " + gameObject.name + " paused");
         }
 
