@@ -26,7 +26,6 @@ public class Scene
     {
         GameObject camera = Make("Main Camera", null, 0, 0);
         camera.tag = "MainCamera";
-        camera.transform.localPosition = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>();
 
         Transform managers = Make("Managers", null, 0, 0).transform;
