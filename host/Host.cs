@@ -1,7 +1,6 @@
 // Does the Unity player's part: begins a fresh world, builds the scene, runs frames of 1/60 s,
 // takes the player's commands and prints the screen.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -53,10 +52,10 @@ public class Host
         string command = words.Length > 0 ? words[0] : "";
         if (command == "tap" && words.Length == 2)
         {
-            foreach (Transform tr in All())
+            foreach (GameObject obj in World.objects)
             {
-                tk2dUIItem item = tr.GetComponent<tk2dUIItem>();
-                if (tr.name == words[1] && item != null && item.CanBeTouched)
+                tk2dUIItem item = obj.GetComponent<tk2dUIItem>();
+                if (obj.name == words[1] && item != null && item.CanBeTouched)
                 {
                     item.SimulateClick();
                     return null;
@@ -181,20 +180,5 @@ public class Host
     {
         float x = Camera.main.WorldToScreenPoint(tr.position).x;
         return x >= 0 && x <= Camera.main.pixelWidth;
-    }
-
-    IEnumerable<Transform> All()
-    {
-        List<Transform> found = new List<Transform>();
-        foreach (GameObject root in World.Roots())
-            AddTree(root.transform, found);
-        return found;
-    }
-
-    static void AddTree(Transform tr, List<Transform> found)
-    {
-        found.Add(tr);
-        foreach (Transform child in tr)
-            AddTree(child, found);
     }
 }

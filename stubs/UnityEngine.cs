@@ -71,7 +71,7 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject[] Roots()
+        internal static GameObject[] Roots()
         {
             return objects.FindAll(o => o.transform.parent == null).ToArray();
         }
