@@ -55,7 +55,9 @@ public class Host
             foreach (GameObject obj in World.objects)
             {
                 tk2dUIItem item = obj.GetComponent<tk2dUIItem>();
-                if (obj.name == words[1] && item != null && item.CanBeTouched)
+                RaycastHit hit;
+                if (obj.name == words[1] && item != null && item.CanBeTouched
+                    && Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(obj.transform.position)), out hit) && hit.collider.gameObject == obj)
                 {
                     item.SimulateClick();
                     return null;
@@ -135,7 +137,7 @@ public class Host
             text.Append(" \"" + label.text + "\"" + (label.fontSize > 0 ? " " + label.fontSize.ToString(CultureInfo.InvariantCulture) : ""));
         if (tr.GetComponent<tk2dUIItem>() != null && !tr.GetComponent<BoxCollider>().enabled)
             text.Append(" [off]");
-        if (tr.localPosition != Vector3.zero)
+        if (new Vector3(tr.localPosition.x, tr.localPosition.y) != Vector3.zero)
             text.Append(" @" + tr.localPosition);
         if (tr.localScale != Vector3.one)
             text.Append(" x" + tr.localScale.x.ToString(CultureInfo.InvariantCulture));
@@ -176,9 +178,11 @@ public class Host
         }
     }
 
+    // at the middle of its collider where it has one
     bool InView(Transform tr)
     {
-        float x = Camera.main.WorldToScreenPoint(tr.position).x;
+        BoxCollider box = tr.GetComponent<BoxCollider>();
+        float x = Camera.main.WorldToScreenPoint(tr.position + (box != null ? Vector3.Scale(tr.lossyScale, box.center) : Vector3.zero)).x;
         return x >= 0 && x <= Camera.main.pixelWidth;
     }
 }

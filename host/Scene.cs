@@ -135,7 +135,7 @@ public class Scene
         ARM.rows = new LevelRow[levelRows];
         for (int i = 0; i < levelRows; i++)
         {
-            ARM.rows[i] = Add<LevelRow>("row" + (i + 1), RM.scrollableArea.transform, 4, -1.2f - 2.4f * i);
+            ARM.rows[i] = Add<LevelRow>("row" + (i + 1), RM.scrollableArea.transform, 4, -1.2f - 2.4f * i, -0.5f);
             ARM.rows[i].fourButtons = new LevelButton[4];
             for (int j = 0; j < 4; j++)
             {
@@ -269,7 +269,7 @@ public class Scene
     void BuildGameWon()
     {
         Transform popup = (UIM.gameWon = Popup("gameWon", out UIM.gameWonBg)).transform;
-        Transform panel = (UIM.gameWonPanel = Make("gameWonPanel", popup, 0, 0)).transform;
+        Transform panel = (UIM.gameWonPanel = Make("gameWonPanel", popup, 0, 0, -6)).transform;
         LcM.UI_levelWon = Text("UI_levelWon", panel, 0, 5);
         UIM.inactiveStars = new GameObject[3];
         UIM.activeStars = new GameObject[3];
@@ -288,7 +288,7 @@ public class Scene
         LcM.UI_levels = new TextMeshPro[] { LcM.UI_levels[0], Text("UI_levels1", Button("GameToLevels", panel, -2.5f, -2), 0, 0) };
         LcM.UI_replay = Text("UI_replay", Button("GameReloadLevel", panel, 0, -2), 0, 0);
         LcM.UI_next = Text("UI_next", Button("GameLoadNextLevel", panel, 2.5f, -2), 0, 0);
-        UIM.buttonsBlocker = Make("buttonsBlocker", popup, 0, 0);
+        UIM.buttonsBlocker = Make("buttonsBlocker", popup, 0, 0, -7);
         UIM.buttonsBlocker.AddComponent<BoxCollider>().size = new Vector3(12, 16, 1);
         UIM.buttonsBlocker.SetActive(false);
     }
@@ -296,7 +296,7 @@ public class Scene
     void BuildGamePause()
     {
         Transform popup = (UIM.gamePause = Popup("gamePause", out UIM.gamePauseBg)).transform;
-        Transform panel = (UIM.gamePausePanel = Make("gamePausePanel", popup, 0, 0)).transform;
+        Transform panel = (UIM.gamePausePanel = Make("gamePausePanel", popup, 0, 0, -6)).transform;
         LcM.UI_gamepaused = Text("UI_gamepaused", panel, 0, 5);
         Transform buttons = (UIM.gamePauseButtons = Make("gamePauseButtons", panel, 0, 0)).transform;
         Button("PauseShowInstructions", buttons, 0, 2);
@@ -310,7 +310,7 @@ public class Scene
     void BuildGameQuit()
     {
         Transform popup = (UIM.gameQuit = Popup("gameQuit", out UIM.gameQuitBg)).transform;
-        Transform panel = (UIM.gameQuitPanel = Make("gameQuitPanel", popup, 0, 0)).transform;
+        Transform panel = (UIM.gameQuitPanel = Make("gameQuitPanel", popup, 0, 0, -6)).transform;
         LcM.UI_reallyQuit = Text("UI_reallyQuit", panel, 0, 2);
         LcM.UI_quit = Text("UI_quit", Button("GameQuitQuit", panel, -2, -1), 0, 0);
         Button("GameUnquit", panel, 2, -1);
@@ -354,16 +354,16 @@ public class Scene
         return Add<TextMeshPro>(name, parent, x, y);
     }
 
-    T Add<T>(string name, Transform parent, float x = 0, float y = 0) where T : Component, new()
+    T Add<T>(string name, Transform parent, float x = 0, float y = 0, float z = 0) where T : Component, new()
     {
-        return Make(name, parent, x, y).AddComponent<T>();
+        return Make(name, parent, x, y, z).AddComponent<T>();
     }
 
-    GameObject Make(string name, Transform parent, float x, float y)
+    GameObject Make(string name, Transform parent, float x, float y, float z = 0)
     {
         GameObject obj = new GameObject(name);
         obj.transform.parent = parent;
-        obj.transform.localPosition = new Vector3(x, y);
+        obj.transform.localPosition = new Vector3(x, y, z);
         return obj;
     }
 

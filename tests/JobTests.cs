@@ -179,6 +179,8 @@ public class JobTests : GameTest
         Start();
         Do("tap PlayGame");
         PlayHint();
+        Assert.Contains("cannot tap GameRestartLevel", Do("tap GameRestartLevel"));
+        Assert.Contains("gameWon", Do("show"));
         Do("tap GameReloadLevel");
         Assert.DoesNotContain("gameWon", screen);
         Assert.Contains(levelOne, screen);
@@ -239,8 +241,10 @@ public class JobTests : GameTest
     public void PauseResumesShowsInstructionsAndLeaves()
     {
         Start();
-        Do("tap PlayGame", "tap GamePause");
+        Do("tap PlayGame", "drag 5 4 5 5", "tap GamePause");
         Assert.Contains("UI_gamepaused \"Game paused\"", screen);
+        Assert.Contains("cannot tap UndoMove", Do("tap UndoMove"));
+        Assert.Contains("actMoves \"1\"", Do("show"));
         Assert.Equal(0f, Time.timeScale);
         Do("tap PauseShowInstructions");
         Assert.Contains("UI_instructions1 \"Slide the blocks", screen);
@@ -336,6 +340,8 @@ public class JobTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Do("back");
         Assert.Contains("UI_reallyQuit \"Do you really want to quit?\"", screen);
+        Assert.Contains("cannot tap PlayGame", Do("tap PlayGame"));
+        Assert.StartsWith("mainMenu", Do("show"));
         File.Delete(Path.Combine(data, "Save.xml"));
         Do("tap GameQuitQuit");
         Assert.True(host.Quit);
