@@ -182,7 +182,7 @@ public class Host
     bool InView(Transform tr)
     {
         BoxCollider box = tr.GetComponent<BoxCollider>();
-        float x = Camera.main.WorldToScreenPoint(tr.position + (box != null ? Vector3.Scale(tr.lossyScale, box.center) : Vector3.zero)).x;
+        float x = Camera.main.WorldToScreenPoint(box != null ? box.middle : tr.position).x;
         return x >= 0 && x <= Camera.main.pixelWidth;
     }
 }

@@ -593,11 +593,13 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
+        internal Vector3 middle { get { return transform.position + Vector3.Scale(transform.lossyScale, center); } }
+
         internal bool Contains(Vector3 point)
         {
             Vector3 scale = transform.lossyScale;
-            Vector3 middle = transform.position + Vector3.Scale(scale, center);
-            return Math.Abs(point.x - middle.x) <= Math.Abs(size.x * scale.x) / 2 && Math.Abs(point.y - middle.y) <= Math.Abs(size.y * scale.y) / 2;
+            Vector3 at = middle;
+            return Math.Abs(point.x - at.x) <= Math.Abs(size.x * scale.x) / 2 && Math.Abs(point.y - at.y) <= Math.Abs(size.y * scale.y) / 2;
         }
     }
 
