@@ -29,8 +29,8 @@ public class BlocksDispenser : MonoBehaviour
     public void CreateBlock(int x, int y, int gameID)
     {
         blocks[currID].SetActive(true);
-        blocks[currID].transform.localPosition = new Vector2(x * 1.5f, y * 1.5f);
         blocks[currID].transform.parent = gameParent;
+        blocks[currID].transform.localPosition = new Vector2(x * 1.5f, y * 1.5f);
         blocks[currID].GetComponent<Blocks>().playing = false;
         blocks[currID].GetComponent<Blocks>().gameId = gameID;
         GM.createdBlocks.Add(blocks[currID].GetComponent<Blocks>());

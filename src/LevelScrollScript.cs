@@ -22,7 +22,7 @@ public class LevelScrollScript : MonoBehaviour {
 			index = 0;
 		}
 
-		percent = ((float)index) / 60;
+		percent = ((float)index) / (length / 4);
 		scrollArea.SetScrollPercentWithoutEvent (percent);
 		scrollArea.ContentLength = (((length/4)+1) )* 2.4f;
 

@@ -24,9 +24,13 @@ public class SwipeManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.touchCount == 1)
+        if (Input.touchCount == 1 || (check == true && Input.touchCount == 0))
         {
-            t = Input.GetTouch(0);
+            // With every finger gone unseen, the last touch is read as cancelled.
+            if (Input.touchCount == 1)
+                t = Input.GetTouch(0);
+            else
+                t.phase = TouchPhase.Canceled;
             if (t.phase == TouchPhase.Began)
             {
                 ray = Camera.main.ScreenPointToRay(t.position);
@@ -50,7 +54,7 @@ public class SwipeManager : MonoBehaviour
                 // lifts.
                 blockScript.moving = true;
                 DragWithFinger();
-                if (t.phase == TouchPhase.Ended)
+                if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                 {
                     check = false;
                     if (blockScript != null)

@@ -52,7 +52,7 @@ public class Tween : MonoBehaviour {
         {
             // Sine pushes past the target along the approach direction by up to sizeOfOvershoot,
             // then back.
-            tr.localPosition = newPosition + direction * Mathf.Sin(Mathf.PI * (time * step * 4)) * sizeOfOvershoot;
+            tr.localPosition = newPosition + direction * Mathf.Sin(Mathf.PI * (time / (step / 4))) * sizeOfOvershoot;
             time += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
@@ -93,7 +93,7 @@ public class Tween : MonoBehaviour {
         }
         while (time < step / 4)
         {
-            tr.localScale = newScale + direction * Mathf.Sin(Mathf.PI * (time * step * 4)) * sizeOfOverShoot;
+            tr.localScale = newScale + direction * Mathf.Sin(Mathf.PI * (time / (step / 4))) * sizeOfOverShoot;
             time += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
@@ -191,9 +191,8 @@ public class Tween : MonoBehaviour {
 
         while (elapsedTime < time)
         {
-            // Offsets are around the local origin, not oldPosition, so only objects sitting at the
-            // origin shake in place.
-            tr.localPosition = Random.insideUnitCircle * shakeAmount;
+            // Offsets are around oldPosition, in x and y only.
+            tr.localPosition = oldPosition + (Vector3)(Random.insideUnitCircle * shakeAmount);
             elapsedTime += Time.unscaledDeltaTime;
             yield return new WaitForEndOfFrame();
         }

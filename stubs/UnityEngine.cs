@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static bool inEndOfFrame;
         internal static float time;
         internal static List<Touch> touches = new List<Touch>();
+        internal static Vector3 mousePosition;
         internal static KeyCode keyDown = KeyCode.None;
         internal static int screenWidth = 1080;
         internal static int screenHeight = 1920;
@@ -30,6 +31,7 @@ namespace UnityEngine
             behaviours.Clear();
             routines.Clear();
             touches.Clear();
+            mousePosition = Vector3.zero;
             frameCount = 0;
             time = 0;
             keyDown = KeyCode.None;
@@ -51,6 +53,7 @@ namespace UnityEngine
         {
             touches.Clear();
             touches.Add(new Touch { phase = phase, position = position });
+            mousePosition = position;
         }
 
         public static void ClearTouches()
@@ -523,7 +526,7 @@ namespace UnityEngine
     {
         public static int touchCount { get { return World.touches.Count; } }
         public static Touch GetTouch(int index) { return World.touches[index]; }
-        public static Vector3 mousePosition { get { return World.touches.Count > 0 ? (Vector3)World.touches[0].position : Vector3.zero; } }
+        public static Vector3 mousePosition { get { return World.mousePosition; } }
         public static bool GetKeyDown(KeyCode key) { return World.keyDown == key; }
     }
 

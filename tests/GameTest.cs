@@ -67,6 +67,14 @@ public abstract class GameTest : IDisposable
         return screen;
     }
 
+    // one frame with a finger at board cell (x, y) in that phase; it is gone after the frame
+    protected void Finger(TouchPhase phase, int x, int y)
+    {
+        World.SetTouch(phase, Camera.main.WorldToScreenPoint(scene.board.position + new Vector3(x * 1.5f, y * 1.5f)));
+        World.RunFrame(1 / 60f);
+        World.ClearTouches();
+    }
+
     protected static Hints Hint(int difficulty, int levelID)
     {
         return new[] { LevelFileManager.begginerHints, LevelFileManager.intermedHints, LevelFileManager.advancedHints, LevelFileManager.expertHints }[difficulty][levelID];

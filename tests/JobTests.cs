@@ -95,6 +95,17 @@ public class JobTests : GameTest
         Assert.DoesNotContain("row3", screen);
         Assert.Equal(7.2f, scene.RM.scrollableArea.GetComponent<tk2dUIScrollableArea>().ContentLength, 3);
         Assert.StartsWith("levelSelection", Do("tap Level3"));
+        Do("quit");
+        string assets = Path.Combine(data, "NewAssets");
+        CopyFolder(Application.dataPath, assets);
+        foreach (string file in new[] { "Levels.dat", "Hints.dat" })
+            File.AppendAllLines(Path.Combine(assets, "StreamingAssets", file), File.ReadLines(Path.Combine(assets, "StreamingAssets", file)).Take(8));
+        host = new Host(data, 1080, 1920, assets);
+        scene.GFM.gameVersion = 6;
+        host.Start();
+        Edit(save => save.lastUnlockedBeginner = 16);
+        Do("tap LoadDifficultySelection", "tap diff_0");
+        Assert.Equal(0.25f, scene.RM.scrollableArea.GetComponent<tk2dUIScrollableArea>().Value, 3);
     }
 
     [Fact]
@@ -120,6 +131,11 @@ public class JobTests : GameTest
         Do("tap PlayGame", "drag 2 3 0 3");
         Assert.Contains(levelOne, screen);
         Assert.Contains("actMoves \"0\"", screen);
+        Finger(TouchPhase.Began, 2, 3);
+        Finger(TouchPhase.Canceled, 2, 3);
+        Do("show");
+        Finger(TouchPhase.Began, 2, 3);
+        Do("show");
         Do("drag 2 3 5 3");
         Assert.Contains("H C . R R B", screen);
         Assert.Contains("actMoves \"1\"", screen);
@@ -157,8 +173,17 @@ public class JobTests : GameTest
     public void WinningSavesStarsAndBestAndShowsTheLevelWonPopup()
     {
         Start();
-        Do("tap PlayGame");
-        PlayHint();
+        Do("tap PlayGame", "drag 5 4 5 5");
+        Finger(TouchPhase.Began, 2, 3);
+        Finger(TouchPhase.Moved, 3, 3);
+        Finger(TouchPhase.Moved, 5, 3);
+        Finger(TouchPhase.Ended, 5, 3);
+        for (int i = 0; i < 150; i++)
+        {
+            World.RunFrame(1 / 60f);
+            Assert.Equal(-6, scene.UIM.gameWonPanel.transform.localPosition.z);
+        }
+        Do("show");
         Assert.Contains("solvedIn_txt \"Solved in 2 moves\"", screen);
         Assert.Contains("target_txt \"Target: 2\"", screen);
         Assert.Contains("best_txt \"Best: 2\"", screen);
