@@ -95,14 +95,7 @@ public class JobTests : GameTest
         Assert.DoesNotContain("row3", screen);
         Assert.Equal(7.2f, scene.RM.scrollableArea.GetComponent<tk2dUIScrollableArea>().ContentLength, 3);
         Assert.StartsWith("levelSelection", Do("tap Level3"));
-        Do("quit");
-        string assets = Path.Combine(data, "NewAssets");
-        CopyFolder(Application.dataPath, assets);
-        foreach (string file in new[] { "Levels.dat", "Hints.dat" })
-            File.AppendAllLines(Path.Combine(assets, "StreamingAssets", file), File.ReadLines(Path.Combine(assets, "StreamingAssets", file)).Take(8));
-        host = new Host(data, 1080, 1920, assets);
-        scene.GFM.gameVersion = 6;
-        host.Start();
+        StartNewVersion(8);
         Edit(save => save.lastUnlockedBeginner = 16);
         Do("tap LoadDifficultySelection", "tap diff_0");
         Assert.Equal(0.25f, scene.RM.scrollableArea.GetComponent<tk2dUIScrollableArea>().Value, 3);
@@ -416,16 +409,7 @@ public class JobTests : GameTest
         Start();
         Do("tap PlayGame");
         PlayHint();
-        Do("quit");
-        string assets = Path.Combine(data, "NewAssets");
-        CopyFolder(Application.dataPath, assets);
-        string levels = Path.Combine(assets, "StreamingAssets/Levels.dat");
-        string hints = Path.Combine(assets, "StreamingAssets/Hints.dat");
-        File.AppendAllLines(levels, File.ReadLines(levels).Take(4));
-        File.AppendAllLines(hints, File.ReadLines(hints).Take(4));
-        host = new Host(data, 1080, 1920, assets);
-        scene.GFM.gameVersion = 6;
-        host.Start();
+        StartNewVersion(4);
         Assert.Equal(36, File.ReadAllLines(Path.Combine(data, "Levels.dat")).Length);
         Do("tap LoadDifficultySelection", "tap diff_0");
         Assert.Contains("textStars \"3 / 36\"", screen);
@@ -434,6 +418,22 @@ public class JobTests : GameTest
         Assert.Contains("locked", Part(screen, "Level9"));
         Assert.Contains("Level12", Part(screen, "row3"));
         Assert.Equal(12, Saved().begginerLevelsSave.Count);
+    }
+
+    // quits, then starts a newer version whose level and hint files repeat their first lines
+    void StartNewVersion(int repeatedLines)
+    {
+        Do("quit");
+        string assets = Path.Combine(data, "NewAssets");
+        CopyFolder(Application.dataPath, assets);
+        foreach (string file in new[] { "Levels.dat", "Hints.dat" })
+        {
+            string path = Path.Combine(assets, "StreamingAssets", file);
+            File.AppendAllLines(path, File.ReadLines(path).Take(repeatedLines));
+        }
+        host = new Host(data, 1080, 1920, assets);
+        scene.GFM.gameVersion = 6;
+        host.Start();
     }
 
     static void CopyFolder(string from, string to)
