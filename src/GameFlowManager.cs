@@ -41,10 +41,10 @@ public class GameFlowManager : MonoBehaviour
     /// PlayerPrefs keys. Music and sounds are stored as 1 for on and 0 for off, and language holds
     /// a languageID from 1 to 6.
     /// </summary>
-    private string key2 = "music";
-    private string key3 = "sounds"; 
-    private string key4 = "language";
-    private string key5 = "firstRun";
+    private string musicKey = "music";
+    private string soundsKey = "sounds"; 
+    private string languageKey = "language";
+    private string firstRunKey = "firstRun";
 
     #region GameFlow
 
@@ -147,18 +147,18 @@ public class GameFlowManager : MonoBehaviour
     {
         // CheckFirstRun writes the new version right away, so it returns true only once per
         // version bump, even if loading fails later.
-        if (PlayerPrefs.HasKey(key5) == false)
+        if (PlayerPrefs.HasKey(firstRunKey) == false)
         {
-            PlayerPrefs.SetInt(key5, gameVersion);
+            PlayerPrefs.SetInt(firstRunKey, gameVersion);
             return true;
         }
         else
         {
             // The check is strictly "less than". A stored version higher than gameVersion, for
             // example after a downgrade, does not rerun setup.
-            if (PlayerPrefs.GetInt(key5) < gameVersion)
+            if (PlayerPrefs.GetInt(firstRunKey) < gameVersion)
             {
-                PlayerPrefs.SetInt(key5, gameVersion);
+                PlayerPrefs.SetInt(firstRunKey, gameVersion);
                 return true;
             }
         }
@@ -174,14 +174,14 @@ public class GameFlowManager : MonoBehaviour
     {
         // Sets default values so LoadSoundStates never reads a missing key. GetInt returns 0 for a
         // missing key, which would mean off.
-        if (PlayerPrefs.HasKey(key2) == false)
+        if (PlayerPrefs.HasKey(musicKey) == false)
         {
-            PlayerPrefs.SetInt(key2, 1);
+            PlayerPrefs.SetInt(musicKey, 1);
         }
 
-        if (PlayerPrefs.HasKey(key3) == false)
+        if (PlayerPrefs.HasKey(soundsKey) == false)
         {
-            PlayerPrefs.SetInt(key3, 1);
+            PlayerPrefs.SetInt(soundsKey, 1);
         }
     }
     /// <summary>
@@ -190,7 +190,7 @@ public class GameFlowManager : MonoBehaviour
     /// </summary>
     private void LoadSoundStates()
     {
-        if (PlayerPrefs.GetInt(key2) == 1)
+        if (PlayerPrefs.GetInt(musicKey) == 1)
         {
             music = true;
         }
@@ -199,7 +199,7 @@ public class GameFlowManager : MonoBehaviour
             music = false;
         }
 
-        if (PlayerPrefs.GetInt(key3) == 1)
+        if (PlayerPrefs.GetInt(soundsKey) == 1)
         {
             sounds = true;
         }
@@ -219,20 +219,20 @@ public class GameFlowManager : MonoBehaviour
     {
         if (music == true)
         {
-            PlayerPrefs.SetInt(key2, 1);
+            PlayerPrefs.SetInt(musicKey, 1);
         }
         else
         {
-            PlayerPrefs.SetInt(key2, 0);
+            PlayerPrefs.SetInt(musicKey, 0);
         }
 
         if (sounds == true)
         {
-            PlayerPrefs.SetInt(key3, 1);
+            PlayerPrefs.SetInt(soundsKey, 1);
         }
         else
         {
-            PlayerPrefs.SetInt(key3, 0);
+            PlayerPrefs.SetInt(soundsKey, 0);
         }
 
         PlayerPrefs.Save();
@@ -243,7 +243,7 @@ public class GameFlowManager : MonoBehaviour
     {
         // An id outside 1 to 6 switches no language, but it is still stored and still used for
         // text sizing.
-        LcM.ChangeLanguagetTo(PlayerPrefs.GetInt(key4));
+        LcM.ChangeLanguagetTo(PlayerPrefs.GetInt(languageKey));
     }
 
     /// <summary>
@@ -252,16 +252,16 @@ public class GameFlowManager : MonoBehaviour
     /// </summary>
     public void SaveOnlyLanguage(int language)
     {
-        PlayerPrefs.SetInt(key4, language);
+        PlayerPrefs.SetInt(languageKey, language);
     }
 
     private bool CheckIfLanguageExists()
     {
-        if (PlayerPrefs.HasKey(key4) == false)
+        if (PlayerPrefs.HasKey(languageKey) == false)
         {
             // Stored before FirstStart runs. If the system language is not matched, 1 (English)
             // stays as the saved choice.
-            PlayerPrefs.SetInt(key4, 1);     // english is by default
+            PlayerPrefs.SetInt(languageKey, 1);     // english is by default
             return false;
         }
         return true;
