@@ -187,25 +187,25 @@ public class AllRowsManager : MonoBehaviour
 
         for (int j = 0; j < savedLevels.Count; j++)
         {
-            bool check;
+            bool locked;
             if (j > 0 && j % 4 == 0)
             {
                 rowNumber++;
             }
             if (savedLevels[j].locked == 1)
             {
-                check = true;
+                locked = true;
             }
             else
             {
-                check = false;
+                locked = false;
             }
 
             if (savedLevels[j].stars > 3)
             {
                 savedLevels[j].stars = 3;
             }
-            rows[rowNumber].fourButtons[j - 4 * rowNumber].SetParameters(savedLevels[j].stars, 1, check);
+            rows[rowNumber].fourButtons[j - 4 * rowNumber].SetParameters(savedLevels[j].stars, 1, locked);
             rows[rowNumber].fourButtons[j - 4 * rowNumber].RefreshButton();
         }
     }

@@ -20,7 +20,7 @@ public class Blocks : MonoBehaviour
     public bool playing;
     public bool moving;
     private Transform tr;
-    bool check;
+    bool clicked;
     Vector2 oldPosition;
     public Vector2 actualMousePosition;
     public Vector2 localMousePosition;
@@ -159,7 +159,7 @@ public class Blocks : MonoBehaviour
         oldPosX = Mathf.RoundToInt(oldPosition.x / 1.5f);
         oldPosY = Mathf.RoundToInt(oldPosition.y / 1.5f);
         SetBoundaries();
-        check = true;
+        clicked = true;
         GM.GFM.AM.PlayTileSwipeSound();
         return true;
     }

@@ -15,7 +15,7 @@ public class SwipeManager : MonoBehaviour
     GameObject draggedBlock;
     Transform blockTransform;
     Blocks blockScript;
-    bool check;
+    bool dragging;
     Ray ray;
     RaycastHit hit;
     string blockTag = "block";
@@ -24,7 +24,7 @@ public class SwipeManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.touchCount == 1 || (check == true && Input.touchCount == 0))
+        if (Input.touchCount == 1 || (dragging == true && Input.touchCount == 0))
         {
             // With every finger gone unseen, the last touch is read as cancelled.
             if (Input.touchCount == 1)
@@ -43,12 +43,12 @@ public class SwipeManager : MonoBehaviour
                             draggedBlock = hit.collider.gameObject;
                             blockTransform = draggedBlock.transform;
                             blockScript = draggedBlock.GetComponent<Blocks>();
-                            check = blockScript.Clicked();
+                            dragging = blockScript.Clicked();
                         }
                     }
                 }
             }
-            if (check == true)
+            if (dragging == true)
             {
                 // Kept true while dragging so the snapping routine cannot start until the finger
                 // lifts.
@@ -56,7 +56,7 @@ public class SwipeManager : MonoBehaviour
                 DragWithFinger();
                 if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                 {
-                    check = false;
+                    dragging = false;
                     if (blockScript != null)
                     {
                         blockScript.moving = false;
