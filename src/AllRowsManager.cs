@@ -32,13 +32,12 @@ public class AllRowsManager : MonoBehaviour
 
     public void Refresh()
     {
-        int lastLevelToUnlock = lastUnlockedLevel;
         // Only full rows are shown; with 22 levels, 5 rows appear and levels 21-22 are left out.
         for (int i = 0; i < totalLevels / 4; i++)
         {
             rows[i].gameObject.SetActive(true);
             rows[i].startingIndex = i * 4 + 1;
-            rows[i].lastUnlockedLevel = lastLevelToUnlock;
+            rows[i].lastUnlockedLevel = lastUnlockedLevel;
             rows[i].Refresh();
         }
         // With 40 levels the maximum shown is 120 stars.

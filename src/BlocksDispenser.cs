@@ -44,16 +44,16 @@ public class BlocksDispenser : MonoBehaviour
     public void ResetBlock(GameObject rBlock)
     {
         rBlock.SetActive(false);
-        int findA = 0;
+        int index = 0;
         for(int i = 0; i < blocks.Count; i++)
         {
             if(blocks[i] == rBlock)
             {
-                findA = i;
+                index = i;
                 break;
             }
         }
-        blocks.Remove(blocks[findA]);
+        blocks.Remove(blocks[index]);
         rBlock.transform.parent = containerParent;
         blocks.Add(rBlock);
         currID--;

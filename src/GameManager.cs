@@ -93,14 +93,14 @@ public class GameManager : MonoBehaviour
             return;
 
         // Only the last move is undone. The count drops only if a block with that id is found.
-        MovesHistory historyManager = movesHistory[movesHistory.Count - 1];
+        MovesHistory lastMove = movesHistory[movesHistory.Count - 1];
 
         foreach (Blocks blocks in createdBlocks)
         {
-            if (blocks.gameId == historyManager.id)
+            if (blocks.gameId == lastMove.id)
             {
-                blocks.MoveBack(historyManager.direction, historyManager.numberOfMoves);
-                movesHistory.Remove(historyManager);
+                blocks.MoveBack(lastMove.direction, lastMove.numberOfMoves);
+                movesHistory.Remove(lastMove);
                 actualMoves--;
                 UIM.actMoves.text = actualMoves.ToString();
                 break;

@@ -43,11 +43,11 @@ public class HintsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// mode picks the difficulty list, 0 to 3, and levelID indexes into it. The level is reloaded
-    /// before the hint, so recorded moves start from the initial layout. The hint count is saved
-    /// before any moves are shown.
+    /// levelDifficulty picks the difficulty list, 0 to 3, and levelID indexes into it. The level is
+    /// reloaded before the hint, so recorded moves start from the initial layout. The hint count is
+    /// saved before any moves are shown.
     /// </summary>
-    public IEnumerator StartHint(int mode, int levelID)
+    public IEnumerator StartHint(int levelDifficulty, int levelID)
     {
         if (numberOfHints == 0 || enabledHint)
             yield break;
@@ -60,7 +60,7 @@ public class HintsManager : MonoBehaviour
         RemoveHintFromSaveAndUpdateUI();
         enabledHint = true;
 
-        switch (mode)
+        switch (levelDifficulty)
         {
             case 0:
                 currentHint = LevelFileManager.begginerHints[levelID];
